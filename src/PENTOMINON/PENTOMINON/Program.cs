@@ -1,0 +1,18 @@
+namespace PENTOMINON
+{
+#if WINDOWS || XBOX
+    static class Program
+    {
+        /// <summary>
+        /// このアプリケーションのメインとなるエントリポイント
+        /// </summary>
+        static void Main(string[] args)
+        {
+            using (Game1 game = new Game1())
+            {
+                game.Run();
+            }
+        }
+    }
+#endif
+}
