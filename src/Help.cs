@@ -198,29 +198,29 @@ namespace PENTOMINON {
           spriteBatch.DrawString(contents.spriteFont, Util.BR(Strings.HELP_IGNITION_1_1), new Vector2(230, 145), Color.White);
 
           spriteBatch.Draw(contents.help_ignition01, new Vector2(896, 145), Color.White);
-          spriteBatch.Draw(contents.help_ignition02, new Vector2(896, 145), new Color(255, 255, 255, (byte)MathHelper.Clamp(ignitionAnime, 0, 255)));
+          spriteBatch.Draw(contents.help_ignition02, new Vector2(896, 145), new Color(255, 255, 255, (int)MathHelper.Clamp(ignitionAnime, 0, 255)));
           
           spriteBatch.DrawString(contents.spriteFont, Util.BR(Strings.HELP_IGNITION_1_2), new Vector2(230, 293), Color.White);
 
           spriteBatch.Draw(contents.help_ignition02, new Vector2(896, 293), Color.White);
-          spriteBatch.Draw(contents.help_ignition04, new Vector2(896, 293), new Color(255, 255, 255, (byte)MathHelper.Clamp(ignitionAnime, 0, 255)));
+          spriteBatch.Draw(contents.help_ignition04, new Vector2(896, 293), new Color(255, 255, 255, (int)MathHelper.Clamp(ignitionAnime, 0, 255)));
           
           spriteBatch.DrawString(contents.spriteFont, Util.BR(Strings.HELP_IGNITION_1_3), new Vector2(230, 441), Color.White);
 
           spriteBatch.Draw(contents.help_ignition02, new Vector2(896, 441), Color.White);
-          spriteBatch.Draw(contents.help_ignition03, new Vector2(896, 441), new Color(255, 255, 255, (byte)MathHelper.Clamp(ignitionAnime, 0, 255)));
+          spriteBatch.Draw(contents.help_ignition03, new Vector2(896, 441), new Color(255, 255, 255, (int)MathHelper.Clamp(ignitionAnime, 0, 255)));
           break;
         case 6:
           spriteBatch.DrawString(contents.spriteFont, Strings.HELP_IGNITION_2, new Vector2(180, 110), Color.White);
           spriteBatch.DrawString(contents.spriteFont, Util.BR(Strings.HELP_IGNITION_2_1), new Vector2(230, 145), Color.White);
 
           spriteBatch.Draw(contents.help_ignition05, new Vector2(896, 145), Color.White);
-          spriteBatch.Draw(contents.help_ignition06, new Vector2(896, 145), new Color(255, 255, 255, (byte)MathHelper.Clamp(ignitionAnime, 0, 255)));
+          spriteBatch.Draw(contents.help_ignition06, new Vector2(896, 145), new Color(255, 255, 255, (int)MathHelper.Clamp(ignitionAnime, 0, 255)));
           
           spriteBatch.DrawString(contents.spriteFont, Util.BR(Strings.HELP_IGNITION_2_2), new Vector2(230, 293), Color.White);
 
           spriteBatch.Draw(contents.help_ignition07, new Vector2(896, 293), Color.White);
-          spriteBatch.Draw(contents.help_ignition08, new Vector2(896, 293), new Color(255, 255, 255, (byte)MathHelper.Clamp(ignitionAnime, 0, 255)));
+          spriteBatch.Draw(contents.help_ignition08, new Vector2(896, 293), new Color(255, 255, 255, (int)MathHelper.Clamp(ignitionAnime, 0, 255)));
           
           spriteBatch.DrawString(contents.spriteFont, Util.BR(Strings.HELP_IGNITION_2_3), new Vector2(230, 441), Color.White);
           break;
@@ -265,7 +265,7 @@ namespace PENTOMINON {
 
 
       if( fadeStat == FadeStat.FADEIN || fadeStat == FadeStat.FADEOUT ) {
-        spriteBatch.Draw(contents.blackDot, new Rectangle(0, 0, 1280, 720), new Color(255, 255, 255, (byte)MathHelper.Clamp(255 - (fadeCount * 4), 0, 255)));
+        spriteBatch.Draw(contents.blackDot, new Rectangle(0, 0, 1280, 720), new Color(255, 255, 255, (int)MathHelper.Clamp(255 - (fadeCount * 4), 0, 255)));
       }
     }
   }

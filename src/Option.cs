@@ -5,7 +5,6 @@ using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
-using Microsoft.Xna.Framework.Net;
 using Microsoft.Xna.Framework.Storage;
 
 namespace PENTOMINON
@@ -1553,7 +1552,7 @@ namespace PENTOMINON
                     {
                         byte_value = 255;
                     }
-                    spriteBatch.Draw(contents.numbers, new Rectangle(745 + 30 * i, 350, 30, 20), new Rectangle(49 * int.Parse(nowOptionDetail.vibrationStrength.ToString("000").Substring(i, 1)), 0, 49, 32), new Color(255, 255, 255, byte_value));
+                    spriteBatch.Draw(contents.numbers, new Rectangle(745 + 30 * i, 350, 30, 20), new Rectangle(49 * int.Parse(nowOptionDetail.vibrationStrength.ToString("000").Substring(i, 1)), 0, 49, 32), new Color(255, 255, 255, (int)byte_value));
                 }
             }
 
@@ -1580,7 +1579,7 @@ namespace PENTOMINON
             if (fadeStat == FadeStat.FADEIN || fadeStat == FadeStat.FADEOUT)
             {
                 //フェードカウンタに応じて黒を重ねる
-                spriteBatch.Draw(contents.blackDot, new Rectangle(0, 0, 1280, 720), new Color(255, 255, 255, (Byte)MathHelper.Clamp(255 - fadeCount * 4, 0, 255)));
+                spriteBatch.Draw(contents.blackDot, new Rectangle(0, 0, 1280, 720), new Color(255, 255, 255, (int)MathHelper.Clamp(255 - fadeCount * 4, 0, 255)));
             }
 
             //セーブ中ならば

@@ -45,7 +45,7 @@ namespace PENTOMINON
             minos[0].glyph[3][2] = new Point(2, 4);
             minos[0].glyph[3][3] = new Point(3, 2);
             minos[0].glyph[3][4] = new Point(3, 3);
-            minos[0].MinoColor = new Microsoft.Xna.Framework.Graphics.Color(0, 127, 255);
+            minos[0].MinoColor = new Microsoft.Xna.Framework.Color(0, 127, 255);
 
             minos[1] = new Mino();
             minos[1].Name = "L";
@@ -71,7 +71,7 @@ namespace PENTOMINON
             minos[1].glyph[3][2] = new Point(2, 2);
             minos[1].glyph[3][3] = new Point(2, 3);
             minos[1].glyph[3][4] = new Point(3, 3);
-            minos[1].MinoColor = new Microsoft.Xna.Framework.Graphics.Color(255, 127, 0);
+            minos[1].MinoColor = new Microsoft.Xna.Framework.Color(255, 127, 0);
 
             minos[2] = new Mino();
             minos[2].Name = "N";
@@ -97,7 +97,7 @@ namespace PENTOMINON
             minos[2].glyph[3][2] = new Point(2, 0);
             minos[2].glyph[3][3] = new Point(2, 1);
             minos[2].glyph[3][4] = new Point(2, 2);
-            minos[2].MinoColor = new Microsoft.Xna.Framework.Graphics.Color(0, 255, 0);
+            minos[2].MinoColor = new Microsoft.Xna.Framework.Color(0, 255, 0);
 
             minos[3] = new Mino();
             minos[3].Name = "P";
@@ -123,7 +123,7 @@ namespace PENTOMINON
             minos[3].glyph[3][2] = new Point(2, 4);
             minos[3].glyph[3][3] = new Point(3, 2);
             minos[3].glyph[3][4] = new Point(3, 3);
-            minos[3].MinoColor = new Microsoft.Xna.Framework.Graphics.Color(255, 255, 0);
+            minos[3].MinoColor = new Microsoft.Xna.Framework.Color(255, 255, 0);
 
             minos[4] = new Mino();
             minos[4].Name = "Y";
@@ -149,7 +149,7 @@ namespace PENTOMINON
             minos[4].glyph[3][2] = new Point(2, 2);
             minos[4].glyph[3][3] = new Point(2, 3);
             minos[4].glyph[3][4] = new Point(3, 2);
-            minos[4].MinoColor = new Microsoft.Xna.Framework.Graphics.Color(0, 127, 0);
+            minos[4].MinoColor = new Microsoft.Xna.Framework.Color(0, 127, 0);
 
             minos[5] = new Mino();
             minos[5].Name = "Z";
@@ -175,7 +175,7 @@ namespace PENTOMINON
             minos[5].glyph[3][2] = new Point(2, 3);
             minos[5].glyph[3][3] = new Point(3, 2);
             minos[5].glyph[3][4] = new Point(3, 3);
-            minos[5].MinoColor = new Microsoft.Xna.Framework.Graphics.Color(255, 127, 127);
+            minos[5].MinoColor = new Microsoft.Xna.Framework.Color(255, 127, 127);
 
             minos[6] = new Mino();
             minos[6].Name = "T";
@@ -201,7 +201,7 @@ namespace PENTOMINON
             minos[6].glyph[3][2] = new Point(3, 2);
             minos[6].glyph[3][3] = new Point(3, 3);
             minos[6].glyph[3][4] = new Point(3, 4);
-            minos[6].MinoColor = new Microsoft.Xna.Framework.Graphics.Color(0, 255, 255);
+            minos[6].MinoColor = new Microsoft.Xna.Framework.Color(0, 255, 255);
 
             minos[7] = new Mino();
             minos[7].Name = "U";
@@ -227,7 +227,7 @@ namespace PENTOMINON
             minos[7].glyph[3][2] = new Point(2, 4);
             minos[7].glyph[3][3] = new Point(3, 2);
             minos[7].glyph[3][4] = new Point(3, 4);
-            minos[7].MinoColor = new Microsoft.Xna.Framework.Graphics.Color(255, 127, 255);
+            minos[7].MinoColor = new Microsoft.Xna.Framework.Color(255, 127, 255);
 
             minos[8] = new Mino();
             minos[8].Name = "V";
@@ -253,7 +253,7 @@ namespace PENTOMINON
             minos[8].glyph[3][2] = new Point(1, 4);
             minos[8].glyph[3][3] = new Point(2, 2);
             minos[8].glyph[3][4] = new Point(3, 2);
-            minos[8].MinoColor = new Microsoft.Xna.Framework.Graphics.Color(255, 255, 127);
+            minos[8].MinoColor = new Microsoft.Xna.Framework.Color(255, 255, 127);
 
 
             minos[9] = new Mino();
@@ -280,7 +280,7 @@ namespace PENTOMINON
             minos[9].glyph[3][2] = new Point(2, 2);
             minos[9].glyph[3][3] = new Point(2, 3);
             minos[9].glyph[3][4] = new Point(3, 2);
-            minos[9].MinoColor = new Microsoft.Xna.Framework.Graphics.Color(127, 0, 0);
+            minos[9].MinoColor = new Microsoft.Xna.Framework.Color(127, 0, 0);
 
             minos[10] = new Mino();
             minos[10].Name = "I";
@@ -306,7 +306,7 @@ namespace PENTOMINON
             minos[10].glyph[3][2] = new Point(2, 2);
             minos[10].glyph[3][3] = new Point(2, 3);
             minos[10].glyph[3][4] = new Point(2, 4);
-            minos[10].MinoColor = new Microsoft.Xna.Framework.Graphics.Color(255, 0, 0);
+            minos[10].MinoColor = new Microsoft.Xna.Framework.Color(255, 0, 0);
 
             minos[11] = new Mino();
             minos[11].Name = "X";
@@ -332,7 +332,7 @@ namespace PENTOMINON
             minos[11].glyph[3][2] = new Point(2, 3);
             minos[11].glyph[3][3] = new Point(2, 4);
             minos[11].glyph[3][4] = new Point(3, 3);
-            minos[11].MinoColor = new Microsoft.Xna.Framework.Graphics.Color(0, 0, 255);
+            minos[11].MinoColor = new Microsoft.Xna.Framework.Color(0, 0, 255);
 
             minos[12] = new Mino();
             minos[12].Name = "iF";
@@ -358,7 +358,7 @@ namespace PENTOMINON
             minos[12].glyph[3][2] = new Point(2, 3);
             minos[12].glyph[3][3] = new Point(2, 4);
             minos[12].glyph[3][4] = new Point(3, 3);
-            minos[12].MinoColor = new Microsoft.Xna.Framework.Graphics.Color(127, 255, 0);
+            minos[12].MinoColor = new Microsoft.Xna.Framework.Color(127, 255, 0);
 
             minos[13] = new Mino();
             minos[13].Name = "iL";
@@ -384,7 +384,7 @@ namespace PENTOMINON
             minos[13].glyph[3][2] = new Point(2, 3);
             minos[13].glyph[3][3] = new Point(2, 4);
             minos[13].glyph[3][4] = new Point(3, 1);
-            minos[13].MinoColor = new Microsoft.Xna.Framework.Graphics.Color(255, 0, 127);
+            minos[13].MinoColor = new Microsoft.Xna.Framework.Color(255, 0, 127);
 
 
             minos[14] = new Mino();
@@ -411,7 +411,7 @@ namespace PENTOMINON
             minos[14].glyph[3][2] = new Point(2, 2);
             minos[14].glyph[3][3] = new Point(3, 2);
             minos[14].glyph[3][4] = new Point(3, 3);
-            minos[14].MinoColor = new Microsoft.Xna.Framework.Graphics.Color(127, 127, 255);
+            minos[14].MinoColor = new Microsoft.Xna.Framework.Color(127, 127, 255);
 
 
             minos[15] = new Mino();
@@ -438,7 +438,7 @@ namespace PENTOMINON
             minos[15].glyph[3][2] = new Point(2, 4);
             minos[15].glyph[3][3] = new Point(3, 3);
             minos[15].glyph[3][4] = new Point(3, 4);
-            minos[15].MinoColor = new Microsoft.Xna.Framework.Graphics.Color(0, 255, 127);
+            minos[15].MinoColor = new Microsoft.Xna.Framework.Color(0, 255, 127);
 
 
             minos[16] = new Mino();
@@ -465,7 +465,7 @@ namespace PENTOMINON
             minos[16].glyph[3][2] = new Point(2, 3);
             minos[16].glyph[3][3] = new Point(2, 4);
             minos[16].glyph[3][4] = new Point(3, 2);
-            minos[16].MinoColor = new Microsoft.Xna.Framework.Graphics.Color(127, 0, 255);
+            minos[16].MinoColor = new Microsoft.Xna.Framework.Color(127, 0, 255);
 
 
             minos[17] = new Mino();
@@ -492,7 +492,7 @@ namespace PENTOMINON
             minos[17].glyph[3][2] = new Point(2, 3);
             minos[17].glyph[3][3] = new Point(3, 3);
             minos[17].glyph[3][4] = new Point(3, 4);
-            minos[17].MinoColor = new Microsoft.Xna.Framework.Graphics.Color(127, 127, 0);
+            minos[17].MinoColor = new Microsoft.Xna.Framework.Color(127, 127, 0);
         }
     }
 }

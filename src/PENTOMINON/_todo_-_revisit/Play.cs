@@ -775,7 +775,7 @@ namespace PENTOMINON
             if (playstat != PlayStat.PAUSE)
             {
                 spriteBatch.End();
-                spriteBatch.Begin(SpriteBlendMode.Additive);
+                spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.Additive);
                 #region update
               
                 #region フィールドを描くフェイズ
@@ -1022,7 +1022,7 @@ namespace PENTOMINON
                 #endregion
 
                 spriteBatch.End();
-                spriteBatch.Begin();
+                spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
                 #region 得点表示
                 for (int i = 0; i < fieldScoreInfo.Length; i++)
                 {

@@ -209,7 +209,7 @@ namespace PENTOMINON {
                         if (int.Parse(HiScoreControl.hiScoreInfo.scoreInfos[i].ScoreString().Substring(j, 1)) > 0 || j==8) {
                             alpha = 255;
                         }
-                        spriteBatch.Draw(contents.numbers, new Vector2((float)(380 + 48 * (int)j), posY), new Rectangle(49 * int.Parse(HiScoreControl.hiScoreInfo.scoreInfos[i].ScoreString().Substring(j, 1)), 0, 49, 32), new Color(255, 255, 255, alpha));
+                        spriteBatch.Draw(contents.numbers, new Vector2((float)(380 + 48 * (int)j), posY), new Rectangle(49 * int.Parse(HiScoreControl.hiScoreInfo.scoreInfos[i].ScoreString().Substring(j, 1)), 0, 49, 32), new Color(255, 255, 255, (int)alpha));
                     }
                     alpha = 128;
                     for (short j = 0; j < 2; j++)
@@ -218,7 +218,7 @@ namespace PENTOMINON {
                         {
                             alpha=255;
                         }
-                        spriteBatch.Draw(contents.numbers, new Vector2((float)(900 + 48 * j), posY), new Rectangle(49 * int.Parse(HiScoreControl.hiScoreInfo.scoreInfos[i].LevelString().Substring(j,1)), 0, 49, 32), new Color(255, 255, 255, alpha));
+                        spriteBatch.Draw(contents.numbers, new Vector2((float)(900 + 48 * j), posY), new Rectangle(49 * int.Parse(HiScoreControl.hiScoreInfo.scoreInfos[i].LevelString().Substring(j,1)), 0, 49, 32), new Color(255, 255, 255, (int)alpha));
                     }
                     posY += 100;
                 }
@@ -227,7 +227,7 @@ namespace PENTOMINON {
             if ((((fadeStat == FadeStat.FADEIN) 
                         || (fadeStat == FadeStat.FADEOUT)))) {
                 spriteBatch.Draw(contents.blackDot, new Rectangle(0, 0, 1280, 
-                                720), new Color(255, 255, 255, ((byte)(MathHelper.Clamp((255 - (fadeCount * 4)), 0, 255))))); }
+                                720), new Color(255, 255, 255, ((int)(MathHelper.Clamp((255 - (fadeCount * 4)), 0, 255))))); }
             if ((saving && !Envi.noStorageOK)) {
                 Util.DrawWindow(contents, spriteBatch, 640, 320);
                 spriteBatch.DrawString(contents.spriteFont, Util.BR(Strings.NOW_SAVING), new Vector2(360, 250), Color.White);

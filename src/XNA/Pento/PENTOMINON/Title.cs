@@ -371,31 +371,31 @@ namespace PENTOMINON
                     if (gameCount <= 100)        //黒くしていた時間
                     {
                         spriteBatch.Draw(contents.whiteDot, new Rectangle(0, 0, 1280, 720), Color.White);
-                        spriteBatch.Draw(contents.asLogo, new Vector2(384, 328), new Color(255, 255, 255, (byte)MathHelper.Clamp(gameCount * 5, 0, 255)));
+                        spriteBatch.Draw(contents.asLogo, new Vector2(384, 328), new Color(255, 255, 255, (int)MathHelper.Clamp(gameCount * 5, 0, 255)));
                     }
                     else if (gameCount > 100 && gameCount <= 151)
                     {
                         float fadeAlpha = (255 - (gameCount - 100) * 5);
-                        spriteBatch.Draw(contents.whiteDot, new Rectangle(0, 0, 384, 720), new Color(255, 255, 255, (byte)MathHelper.Clamp(fadeAlpha, 0, 255)));
-                        spriteBatch.Draw(contents.whiteDot, new Rectangle(896, 0, 384, 720), new Color(255, 255, 255, (byte)MathHelper.Clamp(fadeAlpha, 0, 255)));
-                        spriteBatch.Draw(contents.whiteDot, new Rectangle(384, 0, 512, 328), new Color(255, 255, 255, (byte)MathHelper.Clamp(fadeAlpha, 0, 255)));
-                        spriteBatch.Draw(contents.whiteDot, new Rectangle(384, 392, 512, 328), new Color(255, 255, 255, (byte)MathHelper.Clamp(fadeAlpha, 0, 255)));
-                        spriteBatch.Draw(contents.asLogo, new Vector2(384, 328), new Color(255, 255, 255, (byte)MathHelper.Clamp(fadeAlpha, 0, 255)));
+                        spriteBatch.Draw(contents.whiteDot, new Rectangle(0, 0, 384, 720), new Color(255, 255, 255, (int)MathHelper.Clamp(fadeAlpha, 0, 255)));
+                        spriteBatch.Draw(contents.whiteDot, new Rectangle(896, 0, 384, 720), new Color(255, 255, 255, (int)MathHelper.Clamp(fadeAlpha, 0, 255)));
+                        spriteBatch.Draw(contents.whiteDot, new Rectangle(384, 0, 512, 328), new Color(255, 255, 255, (int)MathHelper.Clamp(fadeAlpha, 0, 255)));
+                        spriteBatch.Draw(contents.whiteDot, new Rectangle(384, 392, 512, 328), new Color(255, 255, 255, (int)MathHelper.Clamp(fadeAlpha, 0, 255)));
+                        spriteBatch.Draw(contents.asLogo, new Vector2(384, 328), new Color(255, 255, 255, (int)MathHelper.Clamp(fadeAlpha, 0, 255)));
                     }
                     break;
                 case TitleStat.TITLE:
                     spriteBatch.Draw(contents.pento_logo, new Vector2(128, 128), Color.White);
-                    spriteBatch.Draw(contents.press_a_button, new Vector2(384, 400), new Color(255, 255, 255, alpha));
+                    spriteBatch.Draw(contents.press_a_button, new Vector2(384, 400), new Color(255, 255, 255, (int)alpha));
                     spriteBatch.Draw(contents.copyright, new Vector2(384, 630), Color.White);
                     if (gameCount <= 200)
                     {
-                        spriteBatch.Draw(contents.blackDot, new Rectangle(0, 0, 1280, 720), new Color(255, 255, 255, (byte)MathHelper.Clamp(255 - gameCount * 2, 0, 255)));
+                        spriteBatch.Draw(contents.blackDot, new Rectangle(0, 0, 1280, 720), new Color(255, 255, 255, (int)MathHelper.Clamp(255 - gameCount * 2, 0, 255)));
                     }
                     break;
                 case TitleStat.TITLE_FADEOUT:
                     spriteBatch.Draw(contents.pento_logo, new Vector2(128, 128), Color.White);
                     spriteBatch.Draw(contents.copyright, new Vector2(384, 630), Color.White);
-                    spriteBatch.Draw(contents.blackDot, new Rectangle(0, 0, 1280, 720), new Color(255, 255, 255, (byte)MathHelper.Clamp(gameCount * 2, 0, 255)));
+                    spriteBatch.Draw(contents.blackDot, new Rectangle(0, 0, 1280, 720), new Color(255, 255, 255, (int)MathHelper.Clamp(gameCount * 2, 0, 255)));
                     break;
                 case TitleStat.TITLE_FILELOAD:
                     spriteBatch.Draw(contents.pento_logo, new Vector2(128, 128), Color.White);

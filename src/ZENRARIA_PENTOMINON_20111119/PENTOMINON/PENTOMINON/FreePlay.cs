@@ -204,7 +204,7 @@ namespace PENTOMINON
         public static void Draw(SpriteBatch spriteBatch, Contents contents)
         {
             spriteBatch.End();
-            spriteBatch.Begin(SpriteBlendMode.Additive);
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.Additive);
 
             //マス目の描画
             for (int yPos = 0; yPos < 16; yPos++)
@@ -273,7 +273,7 @@ namespace PENTOMINON
             }
 
             spriteBatch.End();
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             if (initial)
             {
@@ -302,7 +302,7 @@ namespace PENTOMINON
             //フェードイン・フェードアウトの描画
             if (fadeStat == FadeStat.FADEIN || fadeStat == FadeStat.FADEOUT)
             {
-                spriteBatch.Draw(contents.blackDot, new Rectangle(0, 0, 1280, 720), new Color(255, 255, 255, (byte)(MathHelper.Clamp(255 - fadeCount * 4, 0, 255))));
+                spriteBatch.Draw(contents.blackDot, new Rectangle(0, 0, 1280, 720), new Color(255, 255, 255, (int)(MathHelper.Clamp(255 - fadeCount * 4, 0, 255))));
             }
         }
     }

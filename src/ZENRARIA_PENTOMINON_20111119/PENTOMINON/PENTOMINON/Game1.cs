@@ -141,7 +141,7 @@ namespace PENTOMINON
         {
             GraphicsDevice.Clear(Color.Black);
 
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             #region ステートごとに描画
 
