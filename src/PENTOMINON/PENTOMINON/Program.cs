@@ -10,6 +10,7 @@ namespace PENTOMINON
         {
             using (Game1 game = new Game1())
             {
+                game.Components.Add(new KeyboardGamePad(game));
                 game.Run();
             }
         }
