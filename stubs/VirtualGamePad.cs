@@ -66,12 +66,12 @@ namespace PENTOMINON
         }
 
         /// <summary>
-        /// トリガー（0.0～1.0）
+        /// トリガー（0.0～1.0。SDL は軸の全域 -32768～32767 をトリガーの 0～1 に写す）
         /// </summary>
         public static void SetTriggers(float left, float right)
         {
-            SDL_JoystickSetVirtualAxis(joystick, 4, (short)(left * short.MaxValue));
-            SDL_JoystickSetVirtualAxis(joystick, 5, (short)(right * short.MaxValue));
+            SDL_JoystickSetVirtualAxis(joystick, 4, (short)(left * ushort.MaxValue + short.MinValue));
+            SDL_JoystickSetVirtualAxis(joystick, 5, (short)(right * ushort.MaxValue + short.MinValue));
         }
     }
 
