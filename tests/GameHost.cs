@@ -6,7 +6,6 @@ using System.Threading;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
-using PENTOMINON;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -28,10 +27,10 @@ namespace PENTOMINON.Tests
         static readonly BlockingCollection<Action> gameThreadWork = new BlockingCollection<Action>();
 
         /// <summary>
-        /// MonoGame は Dispose した後では次のゲームを作れないので、終わったゲームは Dispose せず、
+        /// MonoGame は Dispose した後では次のゲームを作れないので、作ったゲームは Dispose せず、
         /// ファイナライザも走らないように持ち続ける。仮想コントローラもプロセスで一つ。
         /// </summary>
-        static readonly List<Game1> endedGames = new List<Game1>();
+        static readonly List<Game1> startedGames = new List<Game1>();
         static bool padAttached;
 
         static GameHost()
@@ -53,6 +52,7 @@ namespace PENTOMINON.Tests
         readonly SemaphoreSlim toGame = new SemaphoreSlim(0);
         readonly SemaphoreSlim toTest = new SemaphoreSlim(0);
         int framesLeft;
+        Func<bool> until;
         bool running = true;
         Exception error;
 
@@ -80,7 +80,7 @@ namespace PENTOMINON.Tests
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", available ? dataHome : Path.Combine(blocker, "data"));
         }
 
-        public static void ResetStatics(bool trial)
+        static void ResetStatics(bool trial)
         {
             SetStorageAvailable(true);
             Guide.SimulateTrialMode = trial;
@@ -98,7 +98,7 @@ namespace PENTOMINON.Tests
             try
             {
                 Game = new Game1();
-                endedGames.Add(Game);
+                startedGames.Add(Game);
                 if (!padAttached)
                 {
                     VirtualGamePad.Attach();
@@ -130,7 +130,7 @@ namespace PENTOMINON.Tests
             public override void Update(GameTime gameTime)
             {
                 // 描画は各ステップの最後のフレームだけ（ソフトウェア描画は遅い）
-                if (--host.framesLeft > 0)
+                if (--host.framesLeft > 0 && (host.until == null || !host.until()))
                 {
                     Game.SuppressDraw();
                 }
@@ -160,8 +160,17 @@ namespace PENTOMINON.Tests
 
         public void Step(int frames = 1)
         {
+            Advance(frames, null);
+        }
+
+        /// <summary>
+        /// frames フレームか、条件が成り立つまで進める（条件は毎フレームの更新の後でゲームのスレッドが見る）
+        /// </summary>
+        void Advance(int frames, Func<bool> condition)
+        {
             Assert.True(running, "the game has ended");
             framesLeft = frames;
+            until = condition;
             toGame.Release();
             toTest.Wait();
             Rethrow();
@@ -183,9 +192,9 @@ namespace PENTOMINON.Tests
         /// </summary>
         public void StepUntil(Func<bool> condition, int maxFrames = 2000)
         {
-            for (int i = 0; i < maxFrames && !condition(); i++)
+            if (!condition())
             {
-                Step();
+                Advance(maxFrames, condition);
             }
             Assert.True(condition(), "the condition did not come true within " + maxFrames + " frames");
         }

@@ -181,19 +181,47 @@ namespace PENTOMINON.Tests
         }
 
         /// <summary>
-        /// 最下段を埋めてからミノを落とし、一列消す
+        /// 下から lines 段を埋めてからミノを落とし、その段を消す
         /// </summary>
-        static void ClearTheBottomLine(GameHost host)
+        static void ClearBottomLines(GameHost host, int lines)
         {
-            for (int x = 5; x < 21; x++)
+            for (int y = 21 - lines; y < 21; y++)
             {
-                Field.nodeField[x, 20].ToggleNode(true, Color.White);
+                for (int x = 5; x < 21; x++)
+                {
+                    Field.nodeField[x, y].ToggleNode(true, Color.White);
+                }
             }
             VirtualGamePad.SetButton(Buttons.DPadDown, true);
-            host.StepUntil(() => Nodes(NodeType.ON_FIELD).Count < 16);
+            host.StepUntil(() => Nodes(NodeType.ON_FIELD).Count < 16 * lines);
             VirtualGamePad.SetButton(Buttons.DPadDown, false);
             host.Step(2);
             Assert.Equal(5, Nodes(NodeType.ON_FIELD).Count);
+        }
+
+        /// <summary>
+        /// ポーズから Back でゲームを終え、製品版のハイスコア登録まで進んで、その得点を返す
+        /// </summary>
+        static int EndTheGame(GameHost host)
+        {
+            host.Press(Buttons.Start);
+            host.Press(Buttons.Back);
+            host.Step(600);
+            Assert.Equal(State.RANKING_WITH_SAVE, GameState.CurrentState);
+            return HiScoreControl.hiScoreInfo.scoreInfos.Single(s => s.Name == gamertag).Score;
+        }
+
+        /// <summary>
+        /// ミノが自然に一段落ちてから、ちょうど frames フレーム後にまた一段落ちる
+        /// </summary>
+        static void AssertFallsEvery(GameHost host, int frames)
+        {
+            int top = Nodes(NodeType.ON_MOVEING).Min(n => n.Y);
+            host.StepUntil(() => Nodes(NodeType.ON_MOVEING).Min(n => n.Y) != top);
+            host.Step(frames - 1);
+            Assert.Equal(top + 1, Nodes(NodeType.ON_MOVEING).Min(n => n.Y));
+            host.Step();
+            Assert.Equal(top + 2, Nodes(NodeType.ON_MOVEING).Min(n => n.Y));
         }
 
         [Fact]
@@ -221,19 +249,54 @@ namespace PENTOMINON.Tests
         }
 
         [Fact]
-        public void PlayLineClearLevelsUpAndTheBombClearsTheBoard()
+        public void PlayLineClearLevelsUpSpeedingThePiecesAndTheBombClearsTheBoard()
         {
             using (GameHost host = new GameHost())
             {
                 StartGame(host);
-                ClearTheBottomLine(host);
+                AssertFallsEvery(host, 128);
+                ClearBottomLines(host, 1);
                 host.StepUntil(() => Nodes(NodeType.ON_MOVEING).Count == 5);
+                AssertFallsEvery(host, 112);
 
                 VirtualGamePad.SetTriggers(0, 1);
                 host.Step(2);
                 VirtualGamePad.SetTriggers(0, 0);
                 host.Step(45);
                 Assert.Empty(Nodes(NodeType.ON_FIELD));
+            }
+        }
+
+        [Theory]
+        [InlineData(2, 2500)]
+        [InlineData(3, 4500)]
+        [InlineData(4, 7000)]
+        [InlineData(5, 10000)]
+        public void PlayScoresEachLineClear(int lines, int points)
+        {
+            using (GameHost host = new GameHost(trial: false))
+            {
+                StartGame(host);
+                ClearBottomLines(host, lines);
+                Assert.InRange(EndTheGame(host), points + 1, points + 25);
+            }
+        }
+
+        [Theory]
+        [InlineData(6, 400)]
+        [InlineData(10, 300)]
+        [InlineData(14, 200)]
+        [InlineData(18, 100)]
+        public void PlayAddsTheIgnitionBonusOfAnIsolatedNodesRowEveryScan(int row, int points)
+        {
+            using (GameHost host = new GameHost(trial: false))
+            {
+                StartGame(host);
+                Field.nodeField[7, row].ToggleNode(true, Color.White);
+                host.Step(80);
+                int score = EndTheGame(host);
+                Assert.Equal(0, score % points);
+                Assert.InRange(score / points, 9, 12);
             }
         }
 
@@ -268,22 +331,19 @@ namespace PENTOMINON.Tests
             using (GameHost host = new GameHost(trial: false))
             {
                 StartGame(host);
-                ClearTheBottomLine(host);
-                host.Press(Buttons.Start);
-                host.Press(Buttons.Back);
-                host.Step(600);
-                Assert.Equal(State.RANKING_WITH_SAVE, GameState.CurrentState);
+                ClearBottomLines(host, 1);
+                int score = EndTheGame(host);
 
                 ScoreInfo entry = HiScoreControl.hiScoreInfo.scoreInfos[2];
                 Assert.Equal(2, HiScoreControl.updatePos);
                 Assert.Equal(gamertag, entry.Name);
-                Assert.InRange(entry.Score, 1001, 9999);
+                Assert.InRange(score, 1001, 1025);
                 Assert.Equal(2, entry.Level);
 
                 host.Step(10);
                 HiScoreControl.InitScore();
                 Assert.True(HiScoreControl.LoadHiScore(new StorageDevice()));
-                Assert.Equal(entry.Score, HiScoreControl.hiScoreInfo.scoreInfos[2].Score);
+                Assert.Equal(score, HiScoreControl.hiScoreInfo.scoreInfos[2].Score);
 
                 host.Step(170);
                 host.Press(Buttons.A);

@@ -207,6 +207,8 @@ namespace PENTOMINON.Tests
                 buttons.Contains(Buttons.LeftTrigger) ? 1 : 0, buttons.Contains(Buttons.RightTrigger) ? 1 : 0, buttons);
         }
 
+        static readonly string[] assignableNames = { "A", "B", "X", "Y", "LB", "LT", "RB", "RT" };
+
         /// <summary>
         /// 一つのボタン（1:A ～ 8:RT）だけを左回転・右回転・ボムのどれかに割り当てる
         /// </summary>
@@ -215,13 +217,12 @@ namespace PENTOMINON.Tests
             OptionDetail option = new OptionDetail();
             foreach (string prefix in new[] { "lTurn", "rTurn", "bomb" })
             {
-                foreach (string button in new[] { "A", "B", "X", "Y", "LB", "LT", "RB", "RT" })
+                foreach (string button in assignableNames)
                 {
                     typeof(OptionDetail).GetField(prefix + button).SetValue(option, (short)0);
                 }
             }
-            string name = new[] { "A", "B", "X", "Y", "LB", "LT", "RB", "RT" }[id - 1];
-            typeof(OptionDetail).GetField(use + name).SetValue(option, (short)1);
+            typeof(OptionDetail).GetField(use + assignableNames[id - 1]).SetValue(option, (short)1);
             OptionDetailControl.optionDetail = option;
         }
 
@@ -236,7 +237,7 @@ namespace PENTOMINON.Tests
         [InlineData(8)]
         public void EachAssignedButtonPressesAndReleasesOnlyItsOwnAction(int id)
         {
-            Buttons button = new[] { Buttons.A, Buttons.B, Buttons.X, Buttons.Y, Buttons.LeftShoulder, Buttons.LeftTrigger, Buttons.RightShoulder, Buttons.RightTrigger }[id - 1];
+            Buttons button = assignable[id - 1];
             GamePadState pressed = Pressing(button);
             GamePadState released = Pressing();
             GamePadState others = Pressing(assignable.Where(b => b != button).ToArray());
