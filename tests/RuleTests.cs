@@ -64,6 +64,18 @@ namespace PENTOMINON.Tests
             Assert.Equal(-1, Field.deleteTask()[0]);
         }
 
+        [Fact]
+        public void DeleteTaskClearsTheTopRowOfTheBoard()
+        {
+            Field.init();
+            FillRow(5);
+            Light(7, 4);
+
+            Assert.Equal(new short[] { 5, -1, -1, -1, -1 }, Field.deleteTask());
+            Assert.True(Field.nodeField[7, 5].Light);
+            Assert.False(Field.nodeField[8, 5].Light);
+        }
+
         static FallMino IPiece(int x, int y)
         {
             Minos.init();

@@ -88,7 +88,7 @@ namespace PENTOMINON
             }
 
             //揃ったら消す
-            for (short j = (short)(FieldLengthY - PadBottom); j > PadTop; j--)
+            for (short j = (short)(FieldLengthY - PadBottom); j >= PadTop; j--)
             {
                 if (isAligned(j))
                 {
