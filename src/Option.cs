@@ -978,6 +978,8 @@ namespace PENTOMINON
                         saveCheck = true;
                         //処理を止める
                         accepted = true;
+                        //コントローラの振動を止める
+                        GamePad.SetVibration(Envi.controllingPlayer, 0.0f, 0.0f);
                     }
                 }
 
