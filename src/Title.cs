@@ -21,7 +21,6 @@ namespace PENTOMINON
         private static bool loadSuccess2;
         private static bool signedIn;
 
-        //C1130
         private static short throbberCount;
 
         public static void Init()
@@ -34,12 +33,9 @@ namespace PENTOMINON
             loadSuccess2 = false;
             signedIn = false;
             Envi.controllingSelected = false;
-            //C1210
             HiScoreControl.updatePos = 5;
-            //C1130
             throbberCount = 0;
 
-            //C1210
             //初期化
             oldPadStatePersons = new GamePadState[4];
             oldPadStatePersons[0] = new GamePadState();
@@ -99,7 +95,6 @@ namespace PENTOMINON
                         //キー有効
                         if (!Envi.controllingSelected)
                         {
-                            //C1210
                             for (PlayerIndex num = PlayerIndex.One; num <= PlayerIndex.Four; num++)
                             {
                                 int playerIndexToInt = 0;
@@ -138,7 +133,6 @@ namespace PENTOMINON
                         //プレイヤー決まったよ
                         if (Envi.controllingSelected)
                         {
-                            //C1210
                             foreach (SignedInGamer person in Gamer.SignedInGamers)
                             {
                                 if(person.PlayerIndex == Envi.controllingPlayer)
@@ -277,7 +271,6 @@ namespace PENTOMINON
                     break;
                 //ストレージ接続失敗警告画面表示
                 case TitleStat.NO_STORAGE_ALERT:
-                    //C1130
                     throbberCount++;
                     if (throbberCount >= 36)
                     {
@@ -320,7 +313,6 @@ namespace PENTOMINON
                     break;
                 //遊びかた例コントロールスキーム画面起動
                 case TitleStat.INSTRUCTION:
-                    //C1130
                     throbberCount++;
                     if (throbberCount >= 36)
                     {
@@ -354,7 +346,6 @@ namespace PENTOMINON
             }
             else
             {
-                //C1210
                 oldPadStatePersons[0] = GamePad.GetState(PlayerIndex.One);
                 oldPadStatePersons[1] = GamePad.GetState(PlayerIndex.Two);
                 oldPadStatePersons[2] = GamePad.GetState(PlayerIndex.Three);
