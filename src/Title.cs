@@ -18,7 +18,7 @@ namespace PENTOMINON
 
         private static IAsyncResult result;
         private static bool loadSuccess;
-        private static bool loadSuccess2;
+        private static bool optionLoadSuccess;
         private static bool signedIn;
 
         private static short throbberCount;
@@ -30,7 +30,7 @@ namespace PENTOMINON
             alpha = 128;
             isInc = false;
             loadSuccess = false;
-            loadSuccess2 = false;
+            optionLoadSuccess = false;
             signedIn = false;
             Envi.controllingSelected = false;
             HiScoreControl.updatePos = 5;
@@ -244,7 +244,7 @@ namespace PENTOMINON
                                 if (Ranking.device != null && Ranking.device.IsConnected)
                                 {
                                     loadSuccess = HiScoreControl.LoadHiScore(Ranking.device);
-                                    loadSuccess2 = OptionDetailControl.LoadOption(Ranking.device);
+                                    optionLoadSuccess = OptionDetailControl.LoadOption(Ranking.device);
                                     Envi.noStorageOK = false;
                                 }
                             }
