@@ -10,7 +10,7 @@ namespace PENTOMINON
     /// </summary>
     public static class Synth
     {
-        private const int interbalFrame = 8; // ボードスキャンの音出し間隔
+        private const int intervalFrame = 8; // ボードスキャンの音出し間隔
         private static int currentFrame; // 現在のフレーム数
         private static int currentXPos; // 現在のX座標
 
@@ -100,7 +100,7 @@ namespace PENTOMINON
         {
             if (currentFrame == 0) makeSound(nodeList, currentXPos, contents);
             currentFrame++;
-            if (currentFrame >= interbalFrame)
+            if (currentFrame >= intervalFrame)
             {
                 currentFrame = 0;
                 currentXPos++;
@@ -124,11 +124,11 @@ namespace PENTOMINON
         /// <param name="contents">ゲーム内で使用している素材全体</param>
         private static void makeSound(Node[,] nodeList, int xIndex, Contents contents) // ボードの列を走査して音出し
         {
-            string[] cuereen = new string[4];
+            string[] patterns = new string[4];
             string lightchar = "";
-            for (int k = 0; k < cuereen.Length; k++)
+            for (int k = 0; k < patterns.Length; k++)
             {
-                cuereen[k] = "";
+                patterns[k] = "";
             }
 
             for (int j = 5; j < 21; j++)
@@ -136,29 +136,29 @@ namespace PENTOMINON
                 if (nodeList[xIndex, j].Light) lightchar = "1";
                 else lightchar = "0";
 
-                if (cuereen[0].Length < 4)
+                if (patterns[0].Length < 4)
                 {
-                    cuereen[0] += lightchar;
+                    patterns[0] += lightchar;
                 }
-                else if (cuereen[1].Length < 4)
+                else if (patterns[1].Length < 4)
                 {
-                    cuereen[1] += lightchar;
+                    patterns[1] += lightchar;
                 }
-                else if (cuereen[2].Length < 4)
+                else if (patterns[2].Length < 4)
                 {
-                    cuereen[2] += lightchar;
+                    patterns[2] += lightchar;
                 }
-                else if (cuereen[3].Length < 4)
+                else if (patterns[3].Length < 4)
                 {
-                    cuereen[3] += lightchar;
+                    patterns[3] += lightchar;
                 }
             }
 
-            for (int n = 0; n < cuereen.Length; n++)
+            for (int n = 0; n < patterns.Length; n++)
             {
-                if (cuereen[n] != "0000")
+                if (patterns[n] != "0000")
                 {
-                    cue = contents.soundBank.GetCue(((n + 1).ToString()) + "_" + cuereen[n]);
+                    cue = contents.soundBank.GetCue(((n + 1).ToString()) + "_" + patterns[n]);
                     cue.Apply3D(listener, emitter);
                     cue.Play();
                 }
@@ -173,76 +173,76 @@ namespace PENTOMINON
         /// <param name="contents">ゲーム内で使用している素材全体</param>
         public static void makeOneSound(Point pnt, Contents contents) // 着弾見込みが出たポイントの、高さごとの音素材だけ鳴らす
         {
-            string cuereen = "";
+            string cueName = "";
             if (pnt.Y == 20)
             {
-                cuereen = "4_0001";
+                cueName = "4_0001";
             }
             else if (pnt.Y == 19)
             {
-                cuereen = "4_0010";
+                cueName = "4_0010";
             }
             else if (pnt.Y == 18)
             {
-                cuereen = "4_0100";
+                cueName = "4_0100";
             }
             else if (pnt.Y == 17)
             {
-                cuereen = "4_1000";
+                cueName = "4_1000";
             }
             else if (pnt.Y == 16)
             {
-                cuereen = "3_0001";
+                cueName = "3_0001";
             }
             else if (pnt.Y == 15)
             {
-                cuereen = "3_0010";
+                cueName = "3_0010";
             }
             else if (pnt.Y == 14)
             {
-                cuereen = "3_0100";
+                cueName = "3_0100";
             }
             else if (pnt.Y == 13)
             {
-                cuereen = "3_1000";
+                cueName = "3_1000";
             }
             else if (pnt.Y == 12)
             {
-                cuereen = "2_0001";
+                cueName = "2_0001";
             }
             else if (pnt.Y == 11)
             {
-                cuereen = "2_0010";
+                cueName = "2_0010";
             }
             else if (pnt.Y == 10)
             {
-                cuereen = "2_0100";
+                cueName = "2_0100";
             }
             else if (pnt.Y == 9)
             {
-                cuereen = "2_1000";
+                cueName = "2_1000";
             }
             else if (pnt.Y == 8)
             {
-                cuereen = "1_0001";
+                cueName = "1_0001";
             }
             else if (pnt.Y == 7)
             {
-                cuereen = "1_0010";
+                cueName = "1_0010";
             }
             else if (pnt.Y == 6)
             {
-                cuereen = "1_0100";
+                cueName = "1_0100";
             }
             else if (pnt.Y == 5)
             {
-                cuereen = "1_1000";
+                cueName = "1_1000";
             }
             Vector3 moveVector = new Vector3((float)(pnt.X - 13), 0, 0);
             emitter2.Position = moveVector;
-            if (cuereen != "")
+            if (cueName != "")
             {
-                cue = contents.soundBank.GetCue(cuereen);
+                cue = contents.soundBank.GetCue(cueName);
                 cue.Apply3D(listener,emitter2);
                 cue.Play();
             }
