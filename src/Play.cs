@@ -841,11 +841,11 @@ namespace PENTOMINON
                                     }
                                 }
                             }
-                            int roop = Synth.CurrentFrame;
+                            int animeCount = Synth.CurrentFrame;
                             byte panelAlpha = 255;
                             if (j + 5 == Synth.CurrentXPos || (bombOn && gameCount <= 16))
                             {
-                                int lightframe = roop;
+                                int lightframe = animeCount;
                                 if (bombOn)
                                 {
                                     lightframe = gameCount / 2;
@@ -856,7 +856,7 @@ namespace PENTOMINON
                             }
                             else if (j + 5 == Synth.CurrentXPos - 1 || j + 5 == Synth.CurrentXPos + 15 || (bombOn && gameCount > 32))
                             {
-                                int lightframe = roop + 8;
+                                int lightframe = animeCount + 8;
                                 if (bombOn)
                                 {
                                     lightframe = (gameCount + 16) / 2;
@@ -876,9 +876,9 @@ namespace PENTOMINON
                             }
                             if (Ignition.ignitionField[j + 5, i + 5] >= 1)
                             {
-                                roop += 8;
-                                spriteBatch.Draw(contents.light, new Vector2(xPos - 107, yPos - 107), new Rectangle(256 * (roop % 4), 256 * (roop / 4), 256, 256), Field.nodeField[j + 5, i + 5].NodeColor);
-                                spriteBatch.Draw(contents.light, new Vector2(xPos - 107, yPos - 107), new Rectangle(256 * (roop % 4), 256 * (roop / 4), 256, 256), Field.nodeField[j + 5, i + 5].NodeColor);
+                                animeCount += 8;
+                                spriteBatch.Draw(contents.light, new Vector2(xPos - 107, yPos - 107), new Rectangle(256 * (animeCount % 4), 256 * (animeCount / 4), 256, 256), Field.nodeField[j + 5, i + 5].NodeColor);
+                                spriteBatch.Draw(contents.light, new Vector2(xPos - 107, yPos - 107), new Rectangle(256 * (animeCount % 4), 256 * (animeCount / 4), 256, 256), Field.nodeField[j + 5, i + 5].NodeColor);
                             }
                         }
                         if (i == 0)
