@@ -881,9 +881,8 @@ namespace PENTOMINON
                     if (rumbleCount >= 1)
                     {
                         //振動を有効にする
-                        float i;
-                        i = nowOptionDetail.vibrationStrength / 100.0f;
-                        GamePad.SetVibration(Envi.controllingPlayer, i, i);
+                        float strength = nowOptionDetail.vibrationStrength / 100.0f;
+                        GamePad.SetVibration(Envi.controllingPlayer, strength, strength);
                         rumbleCount--;
                     }
                     else
@@ -1545,16 +1544,15 @@ namespace PENTOMINON
                 }
 
                 //数値を描画
-                Byte byte_value;
-                byte_value = 128;
-                for (Int16 i = 0; i < 3; i++)
+                byte numAlpha = 128;
+                for (short i = 0; i < 3; i++)
                 {
                     //0～9の数値を表示(ゼロサプレス、先頭の0は1/2透過)
                     if (int.Parse(nowOptionDetail.vibrationStrength.ToString("000").Substring(i, 1)) > 0 || i == 2)
                     {
-                        byte_value = 255;
+                        numAlpha = 255;
                     }
-                    spriteBatch.Draw(contents.numbers, new Rectangle(745 + 30 * i, 350, 30, 20), new Rectangle(49 * int.Parse(nowOptionDetail.vibrationStrength.ToString("000").Substring(i, 1)), 0, 49, 32), new Color(255, 255, 255, (int)byte_value));
+                    spriteBatch.Draw(contents.numbers, new Rectangle(745 + 30 * i, 350, 30, 20), new Rectangle(49 * int.Parse(nowOptionDetail.vibrationStrength.ToString("000").Substring(i, 1)), 0, 49, 32), new Color(255, 255, 255, (int)numAlpha));
                 }
             }
 
