@@ -23,8 +23,8 @@ namespace PENTOMINON
             short offsetY = 36;
             short offsetX = 320;
 
-            resultPoint.X = (float)((cursorPoint.X - offsetX) / 40f);
-            resultPoint.Y = (float)((cursorPoint.Y - offsetY) / 40f);
+            resultPoint.X = (cursorPoint.X - offsetX) / 40f;
+            resultPoint.Y = (cursorPoint.Y - offsetY) / 40f;
 
             return resultPoint;
         }
