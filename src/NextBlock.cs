@@ -9,7 +9,7 @@ namespace PENTOMINON {
         private const short DISPLAY_COUNT = 3;
         private const short NOT_DISPLAY_COUNT = 18;
         public short[] Next { get { return nextBlocks; } }
-        private short[] nextBlocks = new short[(int)DISPLAY_COUNT + (int)NOT_DISPLAY_COUNT];
+        private short[] nextBlocks = new short[DISPLAY_COUNT + NOT_DISPLAY_COUNT];
         private Random rnd;
 
         /// <summary>
@@ -17,10 +17,10 @@ namespace PENTOMINON {
         /// </summary>
         public NextBlock() {
             for (short i = 0; i < nextBlocks.Length; i++) {
-                nextBlocks[i] = (short)-1;
+                nextBlocks[i] = -1;
             }
             rnd = new Random(Environment.TickCount);
-            InsertBlocks(0, Shuffle(rnd, (short)18, (int)30));
+            InsertBlocks(0, Shuffle(rnd, 18, 30));
         }
 
         /// <summary>
@@ -45,9 +45,9 @@ namespace PENTOMINON {
             for (int i = 1 ; i < nextBlocks.Length; i++) {
                 nextBlocks[i-1] = nextBlocks[i];
             }
-            nextBlocks[nextBlocks.Length-1] = (short)-1;
-            if (nextBlocks[3] == -1) {
-                InsertBlocks(3, Shuffle(rnd, (short)18, (int)30));
+            nextBlocks[nextBlocks.Length-1] = -1;
+            if (nextBlocks[DISPLAY_COUNT] == -1) {
+                InsertBlocks(DISPLAY_COUNT, Shuffle(rnd, 18, 30));
             }
             return ret;
         }
