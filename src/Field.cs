@@ -8,7 +8,7 @@ namespace PENTOMINON
 {
     public static class Field
     {
-        public static Node[,] nodeField = new Node[26, 26];
+        public static Node[,] nodeField = new Node[FieldLengthX, FieldLengthY];
 
         public const short PadTop = 5;      //上部パッド幅
         public const short PadBottom = 5;   //下部パッド幅
@@ -147,7 +147,7 @@ namespace PENTOMINON
         {
             Field.nodeField[xIndex, yIndex].Light = false;
             Field.nodeField[xIndex, yIndex].NodeColor = Color.Gray;
-            if (xIndex >= PadLeft && xIndex < FieldLengthX - PadLeft)
+            if (xIndex >= PadLeft && xIndex < FieldLengthX - PadRight)
             {
                 Field.nodeField[xIndex, yIndex].Nodetype = NodeType.OFF_FIELD;
             }
