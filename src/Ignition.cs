@@ -9,12 +9,12 @@ namespace PENTOMINON
 {
     public static class Ignition
     {
-        public static short[,] ignitionField = new short[26, 26];
+        public static short[,] ignitionField = new short[Field.FieldLengthX, Field.FieldLengthY];
 
         public static void init()
         {
-            for (int y = 0; y < 26; y++)
-                for (int x = 0; x < 26; x++)
+            for (int y = 0; y < Field.FieldLengthY; y++)
+                for (int x = 0; x < Field.FieldLengthX; x++)
                     ignitionField[x, y] = 0;
         }
 
