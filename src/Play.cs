@@ -14,11 +14,11 @@ namespace PENTOMINON
     {
         #region ゲーム達成目標
         static int[] needLines = { 1, 3, 4, 5, 6, 7, 8, 10, 12, 14, 17, 20, 25, 30, 36 };
+        #endregion
         
         /// <summary>
         /// ゲームスピードのを指定する
         /// </summary>
-        #endregion
         static short[] gameSpeeds = { 128, 112, 96, 88, 80, 72, 64, 56, 48, 40, 32, 24, 16, 8, 4 };
         /// <summary>
         /// 点火待ちの時間を指定する
@@ -36,7 +36,7 @@ namespace PENTOMINON
         static GamePadState oldPadState;
         static GamePadState newPadState;
         static PlayStat playstat;
-        static PlayStat oldPlaystat = new PlayStat();
+        static PlayStat oldPlaystat;
         static short touchCount = 0;
         static int gameCount = 0;
         static short stepLimit;
