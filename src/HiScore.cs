@@ -114,12 +114,13 @@ namespace PENTOMINON
             Microsoft.Xna.Framework.Storage.StorageContainer container = device.OpenContainer("PENTOMINON");
 
             string fName = Path.Combine(container.Path, "hiscore.dat");
-            FileStream fs = File.Open(fName, FileMode.Create);
+            FileStream fs = null;
 
             XmlSerializer serializer = new XmlSerializer(typeof(HiScoreInfo));
 
             try
             {
+                fs = File.Open(fName, FileMode.Create);
                 serializer.Serialize(fs, hiScoreInfo);
             }
             catch (Exception)
@@ -128,7 +129,10 @@ namespace PENTOMINON
             }
             finally
             {
-                fs.Close();
+                if (fs != null)
+                {
+                    fs.Close();
+                }
             }
 
             container.Dispose();
@@ -155,12 +159,13 @@ namespace PENTOMINON
                 return false;
             }
 
-            FileStream fs = File.Open(fName, FileMode.Open, FileAccess.Read);
+            FileStream fs = null;
 
             XmlSerializer serializer = new XmlSerializer(typeof(HiScoreInfo));
 
             try
             {
+                fs = File.Open(fName, FileMode.Open, FileAccess.Read);
                 hiScoreInfo = (HiScoreInfo)serializer.Deserialize(fs);
                 result = true;
             }
@@ -172,7 +177,10 @@ namespace PENTOMINON
             }
             finally
             {
-                fs.Close();
+                if (fs != null)
+                {
+                    fs.Close();
+                }
             }
 
             container.Dispose();
