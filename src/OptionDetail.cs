@@ -102,7 +102,18 @@ namespace PENTOMINON{
                 }
             }
             string filename = Path.Combine(container.Path, optionFileName);
-            using (FileStream stream = File.Open(filename, FileMode.Create))
+            FileStream stream;
+            try
+            {
+                stream = File.Open(filename, FileMode.Create);
+            }
+            catch
+            {
+                Envi.SaveError();
+                container.Dispose();
+                return false;
+            }
+            using (stream)
             {
                 XmlSerializer serializer = new XmlSerializer(typeof(OptionDetail));
                 bool result;
@@ -144,7 +155,19 @@ namespace PENTOMINON{
                 container.Dispose();
                 return false;   
             }
-            using (FileStream stream = File.Open(filename, FileMode.OpenOrCreate, FileAccess.Read))
+            FileStream stream;
+            try
+            {
+                stream = File.Open(filename, FileMode.OpenOrCreate, FileAccess.Read);
+            }
+            catch
+            {
+                OptionDetailControl.optionDetail = new OptionDetail();
+                Envi.LoadError();
+                container.Dispose();
+                return false;
+            }
+            using (stream)
             {
                 XmlSerializer serializer = new XmlSerializer(typeof(OptionDetail));
 

@@ -167,11 +167,12 @@ namespace PENTOMINON.Tests
                 Directory.Delete(GameHost.SaveFolder, true);
             }
             Envi.loadErrorFlag = false;
+            Envi.saveErrorFlag = false;
             return new StorageDevice();
         }
 
         [Fact]
-        public void HiscoreFileRoundTripsAndACorruptOneGivesDefaultsAndTheLoadError()
+        public void HiscoreFileRoundTripsACorruptOneGivesDefaultsAndTheLoadErrorAndAnUnwritableOneTheSaveError()
         {
             StorageDevice device = FreshStorage();
             HiScoreControl.InitScore();
@@ -189,10 +190,15 @@ namespace PENTOMINON.Tests
             Assert.False(HiScoreControl.LoadHiScore(device));
             Assert.True(Envi.loadErrorFlag);
             Assert.Equal(new[] { 100000, 10000, 1000, 100, 10 }, Scores());
+
+            File.Delete(Path.Combine(GameHost.SaveFolder, "hiscore.dat"));
+            Directory.CreateDirectory(Path.Combine(GameHost.SaveFolder, "hiscore.dat"));
+            HiScoreControl.SaveHiScore(device);
+            Assert.True(Envi.saveErrorFlag);
         }
 
         [Fact]
-        public void OptionFileRoundTripsAndACorruptOneGivesDefaultsAndTheLoadError()
+        public void OptionFileRoundTripsACorruptOneGivesDefaultsAndTheLoadErrorAndAnUnwritableOneTheSaveError()
         {
             StorageDevice device = FreshStorage();
             OptionDetailControl.optionDetail = new OptionDetail();
@@ -205,10 +211,16 @@ namespace PENTOMINON.Tests
             Assert.Equal(1, OptionDetailControl.optionDetail.bombLB);
             Assert.Equal(40, OptionDetailControl.optionDetail.vibrationStrength);
 
-            File.WriteAllText(Directory.GetFiles(GameHost.SaveFolder, "*option.dat").Single(), "<OptionDetail>");
+            string optionFile = Directory.GetFiles(GameHost.SaveFolder, "*option.dat").Single();
+            File.WriteAllText(optionFile, "<OptionDetail>");
             Assert.False(OptionDetailControl.LoadOption(device));
             Assert.True(Envi.loadErrorFlag);
             Assert.Equal(15, OptionDetailControl.optionDetail.vibrationStrength);
+
+            File.Delete(optionFile);
+            Directory.CreateDirectory(optionFile);
+            Assert.False(OptionDetailControl.SaveOption(device));
+            Assert.True(Envi.saveErrorFlag);
         }
 
         static readonly Buttons[] assignable = { Buttons.A, Buttons.B, Buttons.X, Buttons.Y, Buttons.LeftShoulder, Buttons.LeftTrigger, Buttons.RightShoulder, Buttons.RightTrigger };
