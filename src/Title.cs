@@ -187,7 +187,7 @@ namespace PENTOMINON
                         alpha--;
                     }
 
-                    if (alpha == 128)
+                    if (alpha <= 128)
                     {
                         isInc = true;
                     }

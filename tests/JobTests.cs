@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
@@ -47,6 +48,22 @@ namespace PENTOMINON.Tests
                 host.Press(Buttons.A);
                 Assert.Equal(State.MENU, GameState.CurrentState);
                 Assert.False(Directory.Exists(GameHost.SaveFolder));
+            }
+        }
+
+        [Fact]
+        public void TitleAfterTheLogoTimesOutPulsesThePromptBetweenHalfAndFull()
+        {
+            using (GameHost host = new GameHost())
+            {
+                FieldInfo alpha = typeof(Title).GetField("alpha", BindingFlags.NonPublic | BindingFlags.Static);
+                byte lowest = 255;
+                host.StepUntil(() =>
+                {
+                    lowest = Math.Min(lowest, (byte)alpha.GetValue(null));
+                    return (byte)alpha.GetValue(null) == 255;
+                }, 500);
+                Assert.InRange(lowest, 127, 128);
             }
         }
 
