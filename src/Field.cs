@@ -26,7 +26,7 @@ namespace PENTOMINON
                     nodeField[i, j] = new Node();
                     nodeField[i, j].Light = false;
 
-                    if (i >= PadLeft - 1 && i < FieldLengthX - PadRight)
+                    if (i >= PadLeft && i < FieldLengthX - PadRight)
                     {
                         nodeField[i, j].Nodetype = NodeType.OFF_FIELD;
                     }
@@ -43,7 +43,7 @@ namespace PENTOMINON
                 {
                     nodeField[i, j] = new Node();
                     nodeField[i, j].Light = false;
-                    if (i >= PadLeft - 1 && i < FieldLengthX - PadRight)
+                    if (i >= PadLeft && i < FieldLengthX - PadRight)
                     {
                         nodeField[i, j].Nodetype = NodeType.OFF_FIELD;
                     }

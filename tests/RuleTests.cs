@@ -89,6 +89,7 @@ namespace PENTOMINON.Tests
         public void CanMoveStopsAtTheWallsAndAtSettledNodes()
         {
             Field.init();
+            Assert.Equal(NodeType.OFF_PAD_FIELD, Field.nodeField[4, 10].Nodetype);
             Assert.True(Field.CanMove(Field.nodeField, IPiece(5, 10)));
             Assert.False(Field.CanMove(Field.nodeField, IPiece(4, 10)));
             Assert.True(Field.CanMove(Field.nodeField, IPiece(16, 10)));
