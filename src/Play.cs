@@ -833,7 +833,7 @@ namespace PENTOMINON
                                     if (Synth.CurrentXPos == 5 || Synth.CurrentXPos == 9 || Synth.CurrentXPos == 13 || Synth.CurrentXPos == 17)
                                     {
                                         int flashAlpha = 255 - Synth.CurrentFrame * 24;
-                                        spriteBatch.Draw(contents.crMinoAnime, new Vector2(xPos, yPos), new Rectangle(40 * ((nodeFlashAnimeCount / 3) % 4), 40 * ((nodeFlashAnimeCount / 3) / 4), 40, 40), new Color(255, 255, 255, MathHelper.Clamp(flashAlpha, 0.0f, 255.0f)));
+                                        spriteBatch.Draw(contents.crMinoAnime, new Vector2(xPos, yPos), new Rectangle(40 * ((nodeFlashAnimeCount / 3) % 4), 40 * ((nodeFlashAnimeCount / 3) / 4), 40, 40), new Color(255, 255, 255, (int)MathHelper.Clamp(flashAlpha, 0.0f, 255.0f)));
                                     }
                                     else
                                     {
@@ -869,7 +869,7 @@ namespace PENTOMINON
                             {
                                 if (bombOn)
                                 {
-                                    panelAlpha = (byte)(255 - 255 * (32 - gameCount));
+                                    panelAlpha = (byte)(255 - 255 * (32 - gameCount) / 16);
                                 }
                                 spriteBatch.Draw(contents.light, new Vector2(xPos - 107, yPos - 107), new Rectangle(0, 0, 256, 256), new Color(Field.nodeField[j + 5, i + 5].NodeColor, panelAlpha));
 
